@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
+	public static T Instance { get; private set; }
+
+	protected void Awake() {
+		Instance = this as T;
+	}
+}
