@@ -61,15 +61,18 @@ public static class Level {
 		Block(5, 2, 1, 3);
 		var timer = Timer(3);
 		var swarm = new GameObject("Swarm").AddComponent<SwarmController>();
-		// one walks free, one against the wall, one on the trap door, one in the air
-		var creatures = new[] { Creature(swarm, 0, 1.01f), Creature(swarm, 3.999f, 1.01f), Creature(swarm, -3, 2.61f), Creature(swarm, -6, 3) };
+		// one walks free, one against the wall, one on the trap door
+		var creatures = new[] { Creature(swarm, 0, 1.01f), Creature(swarm, 3.999f, 1.01f), Creature(swarm, -3, 2.61f) };
 		var trapDoor = TrapDoor(-3, 2);
 		var talker = Talker();
 		talker.Say("Hello, swarm!", 1);
 		Input.axes["Horizontal"] = 1;
 		for (int frame = 0; Time.timeScale > 0; frame++) {
 			if (frame == 1) Collide(creatures[2], trapDoor, new Vector2(-3, 2.11f));
-			if (frame == 4) creatures[3].BloodyDeath();
+			if (frame == 4) {
+				creatures[0].BloodyDeath();
+				Console.WriteLine("creature 0 dies");
+			}
 			Engine.Frame(0.25f);
 			var bubble = talker.transform.Find("Canvas/SpeechBubble/Text");
 			Console.WriteLine("{0}; bubble: {1}; trap door shut: {2}", timer.text, bubble ? bubble.GetComponent<Text>().text : "none", trapDoor.GetComponent<BoxCollider2D>().enabled);

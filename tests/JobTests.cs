@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The stand-in's state is static: each test starts an empty level.
 public class JobTests {
 	SwarmController swarm;
 

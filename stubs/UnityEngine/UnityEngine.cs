@@ -158,7 +158,7 @@ namespace UnityEngine {
 	}
 
 	public static class Physics2D {
-		// The first enabled box on a masked layer that the axis-aligned segment touches, edges included.
+		// The scripts cast only axis-aligned rays; touching an edge is a hit.
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) {
 			var end = new Vector2(origin.x + direction.x * distance, origin.y + direction.y * distance);
 			return new RaycastHit2D(Engine.Live.Where(g => (layerMask >> g.layer & 1) != 0).SelectMany(g => g.components.OfType<BoxCollider2D>())
@@ -220,7 +220,7 @@ namespace UnityEngine {
 			}
 			behaviours.ForEach(b => b.Send("FixedUpdate"));
 			behaviours.ForEach(b => b.Send("Update"));
-			// Routines started meanwhile run in this pass too, so a Destroy they call is carried out now.
+			// A Destroy called meanwhile is carried out in this pass too.
 			for (int i = 0; i < routines.Count; i++) {
 				var (owner, e, due) = routines[i];
 				if (due > Time.timeSinceLevelLoad) continue;
