@@ -33,8 +33,8 @@ public class Wallable2D : MonoBehaviour
         float rayY2 = transform.position.y + boxCollider.center.y - vertOffset;
         // Negative step walks down from the top edge. With 3 rays and size.y 2, rays sit at top,
         // centre and bottom.
-        float rayStep = (rayY2-rayY1) / (numRays - 1);
-        for (int i = 0; i< numRays; i ++)
+        float rayStep = (rayY2-rayY1) / (numberRaycasts - 1);
+        for (int i = 0; i< numberRaycasts; i ++)
         {
             RaycastHit2D hit1 = Physics2D.Raycast(new UnityEngine.Vector2(rayX2, rayY1 + (rayStep * i)), UnityEngine.Vector2.right, rayLength, layers.value);
             RaycastHit2D hit2 = Physics2D.Raycast(new UnityEngine.Vector2(rayX1, rayY1 + (rayStep * i)), -UnityEngine.Vector2.right, rayLength, layers.value);

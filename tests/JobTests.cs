@@ -30,8 +30,11 @@ public class JobTests {
 		Level.Block(5, 2, 1, 3);
 		var right = Creature(3.999f, 1.01f).Wallable;
 		var left = Creature(6.001f, 1.01f).Wallable;
+		var twoRays = Creature(9.999f, 1.01f).Wallable;
+		twoRays.numberRaycasts = 2;
+		Level.Block(11, 1.01f, 1, 0.2f);
 		Engine.Frame(0.1f);
-		Assert.True(right.WalledRight && !right.WalledLeft && right.Walled && left.WalledLeft && !left.WalledRight);
+		Assert.True(right.WalledRight && !right.WalledLeft && right.Walled && left.WalledLeft && !left.WalledRight && !twoRays.Walled);
 	}
 
 	[Fact]
