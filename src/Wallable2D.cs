@@ -36,8 +36,8 @@ public class Wallable2D : MonoBehaviour
         float rayStep = (rayY2-rayY1) / (numberRaycasts - 1);
         for (int i = 0; i< numberRaycasts; i ++)
         {
-            RaycastHit2D hit1 = Physics2D.Raycast(new UnityEngine.Vector2(rayX2, rayY1 + (rayStep * i)), UnityEngine.Vector2.right, rayLength, layers.value);
-            RaycastHit2D hit2 = Physics2D.Raycast(new UnityEngine.Vector2(rayX1, rayY1 + (rayStep * i)), -UnityEngine.Vector2.right, rayLength, layers.value);
+            RaycastHit2D hit1 = Physics2D.Raycast(new Vector2(rayX2, rayY1 + (rayStep * i)), Vector2.right, rayLength, layers.value);
+            RaycastHit2D hit2 = Physics2D.Raycast(new Vector2(rayX1, rayY1 + (rayStep * i)), -Vector2.right, rayLength, layers.value);
 
             // A hit by any single ray marks that side as walled.
             WalledRight = WalledRight || hit1.collider != null;
